@@ -48,7 +48,7 @@ public class GameManager : MonoBehaviour
 
     public void StartGame()
     {
-        taxi.GetComponent<WheelDrive>().enabled = true;
+        taxi.GetComponent<TaxiControlsSc>().enabled = true;
         DisableMenuUI();
         EnableGameUI();
         taxi.SetActive(true);
@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour
         // Stops only coroutines started on this component, including the countdown that called
         // this.
         StopAllCoroutines();
-        taxi.GetComponent<WheelDrive>().enabled = false;
+        taxi.GetComponent<TaxiControlsSc>().enabled = false;
         EnableEndgameUI();
         DisableGameUI();
         scoreManagerSc.DisplayFinalScore();
