@@ -70,7 +70,7 @@ public struct Keyframe
     public Keyframe(float time, float value) => (this.time, this.value) = (time, value);
 }
 
-// Linear between its keys, as Gradient is.
+// Linear between keys.
 public class AnimationCurve
 {
     private readonly Keyframe[] keys;

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: its vector, rotation, colour and random number types.
+// Stands in for the Unity engine: vectors, rotations, colours and random numbers.
 
 namespace UnityEngine;
 
@@ -38,9 +38,9 @@ public struct Vector3
 
 public struct Quaternion
 {
-    public float x, y, z, w;
+    internal float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
+    internal Quaternion(float x, float y, float z, float w) => (this.x, this.y, this.z, this.w) = (x, y, z, w);
 
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
