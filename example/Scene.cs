@@ -74,10 +74,7 @@ public class Scene
 
         Gradient tint = new Gradient();
         tint.colorKeys = new[] { new GradientColorKey(new Color(1, 1, 1), 0), new GradientColorKey(new Color(1, 0.5f, 0.2f), 1) };
-        // A stale round time, which GameManager.Start replaces.
-        Set(sun, "gameTime", 120f, "skyColorGrad", tint,
-            "exposureCurve", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.4f)));
-        RenderSettings.skybox.SetFloat("_Exposure", 1);
+        Set(sun, "skyColorGrad", tint, "exposureCurve", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.4f)));
 
         GameObject world = new GameObject("World");
         world.transform.localScale = new Vector3(1, 1, 1) * WorldRadius;
@@ -119,7 +116,7 @@ public class Scene
     private static AudioSource Sound(string name)
     {
         AudioSource sound = new GameObject(name).AddComponent<AudioSource>();
-        sound.clip = new AudioClip(1);
+        sound.clip = new AudioClip { length = 1 };
         return sound;
     }
 

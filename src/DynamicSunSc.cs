@@ -38,6 +38,8 @@ public class DynamicSunSc : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        RenderSettings.skybox.SetFloat("_Exposure", startSkyboxExposure);
+        RenderSettings.skybox.SetColor("_Tint", skyColorGrad.Evaluate(0));
         transform.eulerAngles = new Vector3(startAngle, transform.eulerAngles.y, transform.eulerAngles.z);
     }
 

@@ -25,8 +25,7 @@ public class TaxiControlsSc : MonoBehaviour
     void Update()
     {
         horizontal = Input.GetAxis("Horizontal") * speed * Time.deltaTime;
-        // Already scaled by frame time here, then applied in FixedUpdate.
-        vertical = Input.GetAxis("Vertical") * speed * Time.deltaTime;
+        vertical = Input.GetAxis("Vertical") * speed;
 
         Debug.Log(vertical);
     }
@@ -38,7 +37,7 @@ public class TaxiControlsSc : MonoBehaviour
         // Force along -up pushes away from the origin, pressing the taxi onto the inner shell.
         rb.AddForce(-transform.up * gravityCoef * 10);
         //move
-        Vector3 movement = transform.position+transform.forward * vertical;
+        Vector3 movement = transform.position+transform.forward * vertical * Time.fixedDeltaTime;
         // Moves by setting position directly rather than through the rigidbody's velocity.
         transform.position = movement;
         

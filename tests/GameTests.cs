@@ -61,6 +61,10 @@ public class GameTests
         Near(heading, (taxi.position - from).normalized, 0.1f);
         Near(-taxi.position.normalized, taxi.up, 0.01f);
         Near(taxi.position.normalized, scene.taxi.GetComponent<Rigidbody>().addedForce.normalized, 0.1f);
+        // Speed 10 at 100 frames a second too.
+        from = taxi.position;
+        PlayerLoop.Run(1, 0.01);
+        Assert.Equal(10, Vector3.Distance(from, taxi.position), 1);
 
         PlayerLoop.Run(GameTime);
         Vector3 end = taxi.position;

@@ -10,9 +10,7 @@ public class Light : Behaviour
 
 public class AudioClip
 {
-    public float length { get; }
-
-    public AudioClip(float length) => this.length = length;
+    public float length;
 }
 
 // Playing for its clip's length of loop time.
@@ -115,6 +113,5 @@ public static class Input
 
 public static class Debug
 {
-    // To standard error, as to a player's log.
     public static void Log(object message) => Console.Error.WriteLine(message);
 }

@@ -11,14 +11,7 @@ public class SerializeField : Attribute
 
 public class Object
 {
-    public static GameObject Instantiate(GameObject original)
-    {
-        GameObject copy = new GameObject(original.name) { tag = original.tag };
-        copy.transform.position = original.transform.position;
-        copy.transform.rotation = original.transform.rotation;
-        copy.transform.localScale = original.transform.localScale;
-        return copy;
-    }
+    public static GameObject Instantiate(GameObject original) => new GameObject(original.name) { tag = original.tag };
 }
 
 public class GameObject : Object
@@ -153,36 +146,41 @@ public class WaitForSeconds
 
 public static class Time
 {
-    public static float deltaTime => 0.02f;
+    public static float deltaTime => (float)PlayerLoop.frameTime;
+    public static float fixedDeltaTime => 0.02f;
     public static float time => (float)PlayerLoop.now;
 }
 
-// Not the engine's: frames of 0.02 s for the enabled behaviours of active objects.
+// Not the engine's: frames of 0.02 s or as given, with physics steps of 0.02 s as they fall due.
 public static class PlayerLoop
 {
     internal static readonly List<GameObject> objects = new();
-    internal static double now;
+    internal static double now, physicsNow, frameTime;
 
     public static void Clear()
     {
         objects.Clear();
-        now = 0;
+        now = physicsNow = 0;
         Input.axes.Clear();
         RenderSettings.skybox = new Material();
         SceneManagement.SceneManager.loadedScenes.Clear();
     }
 
-    public static void Run(float seconds)
+    public static void Run(float seconds, double frameTime = 0.02)
     {
-        for (int frame = (int)Math.Round(seconds / 0.02); frame > 0; frame--)
+        PlayerLoop.frameTime = frameTime;
+        for (int frame = (int)Math.Round(seconds / frameTime); frame > 0; frame--)
         {
-            now += 0.02;
+            now += frameTime;
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
             {
                 behaviour.started = true;
                 Send(behaviour, "Start");
             }
-            Array.ForEach(Behaviours(), b => Send(b, "FixedUpdate"));
+            for (; physicsNow < now - 1e-6; physicsNow += 0.02)
+            {
+                Array.ForEach(Behaviours(), b => Send(b, "FixedUpdate"));
+            }
             Array.ForEach(Behaviours(), b => Send(b, "Update"));
             Array.ForEach(Behaviours(), b => b.StepDueCoroutines());
             Array.ForEach(Behaviours(), b => Send(b, "LateUpdate"));
