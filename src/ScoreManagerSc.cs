@@ -7,7 +7,7 @@ public class ScoreManagerSc : MonoBehaviour
 {
     [SerializeField]
     private float score = 0f;
-    private float sessionScore;
+    private float tripFare;
 
     public GameObject newTripText;
     public GameObject moneyDisplayText;
@@ -46,14 +46,14 @@ public class ScoreManagerSc : MonoBehaviour
     /// <summary>
     /// Lowers the current trip fare, clamped at zero.
     /// </summary>
-    public void DecreaseSessionScore(float increment)
+    public void DecreaseSessionScore(float decrement)
     {
-        if(increment>0)
+        if(decrement>0)
         {
-            sessionScore -= increment;
-            if(sessionScore<0)
+            tripFare -= decrement;
+            if(tripFare<0)
             {
-                sessionScore = 0;
+                tripFare = 0;
             }
             UpdateScore();
         }
@@ -62,7 +62,7 @@ public class ScoreManagerSc : MonoBehaviour
     private void UpdateScore()
     {
         // The int cast drops cents, e.g. 99.9 shows as 99 $.
-        moneyDisplayText.GetComponent<Text>().text = (int)sessionScore+" $";
+        moneyDisplayText.GetComponent<Text>().text = (int)tripFare+" $";
     }
 
     private void UpdateTotalSessionScore()
@@ -78,7 +78,7 @@ public class ScoreManagerSc : MonoBehaviour
     public void newTrip(float distance)
     {
         // Fare is twice the distance, e.g. 50 units start at 100 $.
-        sessionScore =(distance)*2;
+        tripFare =distance*2;
         tripTime =distance/4;
         UpdateScore();
         newTripText.SetActive(true);
@@ -88,7 +88,7 @@ public class ScoreManagerSc : MonoBehaviour
     public void EndTrip()
     {
         // Whatever fare remains after the drops is banked.
-        score +=  sessionScore;
+        score +=  tripFare;
         if (tripRoutine != null)
         {
             StopCoroutine(tripRoutine);
