@@ -77,7 +77,7 @@ public class Scene
         Set(sun, "skyColorGrad", tint, "exposureCurve", new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0.4f)));
 
         GameObject world = new GameObject("World");
-        world.transform.localScale = new Vector3(1, 1, 1) * WorldRadius;
+        world.transform.localScale = Vector3.one * WorldRadius;
         // Stands for a prefab, which is not in the scene.
         GameObject building = new GameObject("Building") { tag = "Building" };
         building.SetActive(false);

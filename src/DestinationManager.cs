@@ -28,7 +28,7 @@ public class DestinationManager : MonoBehaviour
         if(isFull){
             barArrivalSound.Play();
                 // Upper bound is exclusive; houses must hold at least one entry.
-                rand =UnityEngine.Random.Range(0, houses.Length);
+                rand =Random.Range(0, houses.Length);
                 carArr = houses[rand].GetComponent<CarArrival>();
                 houseTrans = houses[rand].transform;
                 carArr.destinationChosen();
@@ -45,7 +45,7 @@ public class DestinationManager : MonoBehaviour
             if(houseTrans!=null){
             houseArrivalSound.Play();  
             }
-            rand = UnityEngine.Random.Range(0, bars.Length);
+            rand = Random.Range(0, bars.Length);
             carArr = bars[rand].GetComponent<CarArrival>();
             barTrans = bars[rand].transform;
             carArr.destinationChosen();

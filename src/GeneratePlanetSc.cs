@@ -30,7 +30,7 @@ public class GeneratePlanetSc : MonoBehaviour
             // Up points toward the origin, so buildings stand on the inside of the sphere centred
             // there.
             curObjT.up = -curObjT.position.normalized;
-            curObjT.localScale = new Vector3(1, 1, 1)*0.3f;
+            curObjT.localScale = Vector3.one*0.3f;
             
         }
     }
@@ -48,7 +48,7 @@ public class GeneratePlanetSc : MonoBehaviour
                                                 Mathf.Sin(sStep) * Mathf.Sin(tStep),
                                                 Mathf.Cos(tStep)) * worldRadius;
                 curObjT.up = -curObjT.position.normalized;
-                curObjT.localScale = new Vector3(1, 1, 1);
+                curObjT.localScale = Vector3.one;
             }
 
         }

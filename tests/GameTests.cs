@@ -166,7 +166,7 @@ public class GameTests
             Transform t = building.transform;
             Assert.Equal(WorldRadius, Vector3.Distance(t.position, default), 3);
             Near(-t.position.normalized, t.up, 0.001f);
-            Assert.Equal(new Vector3(1, 1, 1) * 0.3f, t.localScale);
+            Assert.Equal(Vector3.one * 0.3f, t.localScale);
         }
     }
 

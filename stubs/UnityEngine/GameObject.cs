@@ -71,7 +71,7 @@ public class Transform : Component
 {
     public Vector3 position;
     public Quaternion rotation = Quaternion.identity;
-    public Vector3 localScale = new Vector3(1, 1, 1);
+    public Vector3 localScale = Vector3.one;
     private readonly List<Transform> children = new();
 
     public Vector3 eulerAngles

@@ -10,6 +10,7 @@ public struct Vector3
 
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 right => new Vector3(1, 0, 0);
+    public static Vector3 one => new Vector3(1, 1, 1);
     internal static Vector3 forward => new Vector3(0, 0, 1);
 
     internal float magnitude => MathF.Sqrt(Dot(this, this));
