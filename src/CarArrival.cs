@@ -4,7 +4,7 @@ public class CarArrival : MonoBehaviour
 {
     public bool isTarget = false;
     private float lightIntensity = 1000f;
-    private Light yagami;
+    private Light targetLight;
     public GameObject destMan;
     private DestinationManager destManScript;
     
@@ -13,21 +13,21 @@ public class CarArrival : MonoBehaviour
     /// Awake so the light is set before another script's Run can call destinationChosen.
     /// </summary>
     void Awake() {
-        yagami = GetComponent<Light>();
+        targetLight = GetComponent<Light>();
     }
 
     void Start() {
         destManScript = destMan.GetComponent<DestinationManager>();
     }
     public void destinationChosen(){
-        yagami.intensity = lightIntensity;
+        targetLight.intensity = lightIntensity;
         isTarget = true;
     }
     void OnTriggerEnter(Collider collision) {
         if(isTarget && collision.CompareTag("Player")){
             // Cleared before nextDestination, which may pick this same object and set it again.
             isTarget = false;
-            yagami.intensity = 0;
+            targetLight.intensity = 0;
             destManScript.nextDestination();
         }
     }
